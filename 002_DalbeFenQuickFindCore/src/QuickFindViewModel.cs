@@ -32,7 +32,7 @@ public sealed class QuickFindViewModel : INotifyPropertyChanged
     /// Part plus class name form the key, and the name compares case-insensitively. The hash uses
     /// the case-insensitive string hash, so two keys that are equal always hash alike.
     /// </summary>
-    private sealed class ClassKeyComparer : IEqualityComparer<(ProjectPartKind, string)>
+    internal sealed class ClassKeyComparer : IEqualityComparer<(ProjectPartKind, string)>
     {
         public bool Equals((ProjectPartKind, string) left, (ProjectPartKind, string) right)
             => left.Item1 == right.Item1
