@@ -280,7 +280,7 @@ internal sealed partial class CuixShortcuts : IKeyboardShortcuts
 
             var basis = Path.GetDirectoryName(datei);
             var aktuelle = Sprachermittlung.Kultur(Sprachwahl.Aktuelle);
-            var standard = Sprachermittlung.Kultur(Sprache.Deutsch);
+            var standard = Sprachermittlung.Kultur(Sprache.De);
             var ziele = new[]
             {
                 Path.Combine(basis, "..", "Resources", aktuelle, CuixFileName),

@@ -38,15 +38,14 @@ internal static class HostSprache
         {
             var host = HostApplicationServices.Current;
             var machine = Sprachermittlung.AusProduktschluessel(host?.MachineRegistryProductRootKey);
-            // German is the default result, so it carries no information here and the next source
-            // is asked.
-            if (machine != Sprache.Deutsch)
+            // The fallback result carries no information here, so the next source is asked.
+            if (machine != Sprachermittlung.Rueckfall)
             {
                 return machine;
             }
 
             var user = Sprachermittlung.AusProduktschluessel(host?.UserRegistryProductRootKey);
-            if (user != Sprache.Deutsch)
+            if (user != Sprachermittlung.Rueckfall)
             {
                 return user;
             }
@@ -58,7 +57,7 @@ internal static class HostSprache
         catch (Exception)
         {
             // An unreadable registration must not take the palette down.
-            return Sprache.Deutsch;
+            return Sprachermittlung.Rueckfall;
         }
     }
 

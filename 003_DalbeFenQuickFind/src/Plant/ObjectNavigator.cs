@@ -8,7 +8,6 @@ using Autodesk.ProcessPower.DataLinks;
 using Autodesk.ProcessPower.PlantInstance;
 using Autodesk.ProcessPower.ProjectManager;
 using DalbeFen.QuickFind.Core;
-using Texte = DalbeFen.QuickFind.Core.Sprachwahl.Texte;
 
 namespace DalbeFen.QuickFind.Plant
 {
@@ -16,6 +15,8 @@ namespace DalbeFen.QuickFind.Plant
     {
         private const double MinimumZoomScale = 0.01;
         private const double MaximumZoomScale = 1.0;
+
+        private static Texte Texte => Sprachwahl.Texte;
 
         public void GoTo(ObjectLocator locator, double zoomScale)
         {

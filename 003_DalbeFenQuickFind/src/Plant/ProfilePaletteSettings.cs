@@ -1,5 +1,4 @@
 using Autodesk.AutoCAD.ApplicationServices;
-using Autodesk.AutoCAD.ApplicationServices.Core;
 using DalbeFen.QuickFind.Core;
 
 namespace DalbeFen.QuickFind.Plant;

@@ -20,7 +20,7 @@ public partial class QuickFindControl : UserControl
             new ObjectNavigator(),
             new ActiveDrawingContext(),
             new ProfilePaletteSettings(),
-            keyboardShortcuts: new CuixShortcuts()))
+            shortcuts: new CuixShortcuts()))
     {
     }
 
