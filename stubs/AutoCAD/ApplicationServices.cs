@@ -26,7 +26,7 @@ namespace Autodesk.AutoCAD.ApplicationServices.Core
         public static void SetSystemVariable(string name, object value)
         {
             Variables[name] = value;
-            SystemVariableChanged?.Invoke(null, new SystemVariableChangedEventArgs(name));
+            SystemVariableChanged?.Invoke(typeof(Application), new SystemVariableChangedEventArgs(name));
         }
 
         /// <summary>Set-up: what the host does whenever it has nothing else to do.</summary>
@@ -36,11 +36,11 @@ namespace Autodesk.AutoCAD.ApplicationServices.Core
 
 namespace Autodesk.AutoCAD.ApplicationServices
 {
-    public delegate void SystemVariableChangedEventHandler(object? sender, SystemVariableChangedEventArgs e);
+    public delegate void SystemVariableChangedEventHandler(object sender, SystemVariableChangedEventArgs e);
 
-    public delegate void DocumentCollectionEventHandler(object? sender, DocumentCollectionEventArgs e);
+    public delegate void DocumentCollectionEventHandler(object sender, DocumentCollectionEventArgs e);
 
-    public delegate void ExecuteInApplicationContextCallback(object? userData);
+    public delegate void ExecuteInApplicationContextCallback(object userData);
 
     public sealed class SystemVariableChangedEventArgs(string name) : EventArgs
     {
@@ -133,7 +133,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         }
 
         public void ExecuteInApplicationContext(ExecuteInApplicationContextCallback callback, object? userData) =>
-            callback(userData);
+            callback(userData!);
 
         public IEnumerator GetEnumerator() => documents.GetEnumerator();
     }
