@@ -502,7 +502,7 @@ public sealed class QuickFindViewModel : INotifyPropertyChanged
 
         if (selectedScope.Scope == SearchScope.CurrentDrawing && index.Count > 0 && !index.KenntZeichnung(drawing!))
         {
-            StatusText = Texte.ZeichnungNichtImProjekt(drawing!);
+            StatusText = index.KenntZeichnungen ? Texte.ZeichnungNichtImProjekt(drawing!) : Texte.KeineZeichnungszuordnung;
             return;
         }
 

@@ -29,8 +29,15 @@ namespace Autodesk.AutoCAD.ApplicationServices.Core
             SystemVariableChanged?.Invoke(typeof(Application), new SystemVariableChangedEventArgs(name));
         }
 
-        /// <summary>Set-up: what the host does whenever it has nothing else to do.</summary>
-        public static void RaiseIdle() => Idle?.Invoke(null, EventArgs.Empty);
+        /// <summary>
+        /// Set-up: what the host does whenever it has nothing else to do; true while a handler
+        /// still listens.
+        /// </summary>
+        public static bool RaiseIdle()
+        {
+            Idle?.Invoke(null, EventArgs.Empty);
+            return Idle is not null;
+        }
     }
 }
 

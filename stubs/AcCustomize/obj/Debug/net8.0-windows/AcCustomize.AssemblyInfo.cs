@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("AcCustomize")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Debug")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+d7916038c04971f512919c836b5c41b71cfaef6a")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+aea3fdd98e48fe0c4841cb44c3851b3d70838fbf")]
 [assembly: System.Reflection.AssemblyProductAttribute("AcCustomize")]
 [assembly: System.Reflection.AssemblyTitleAttribute("AcCustomize")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]

@@ -13,7 +13,7 @@ using System.Reflection;
 [assembly: System.Reflection.AssemblyCompanyAttribute("AutoCAD.StandIn")]
 [assembly: System.Reflection.AssemblyConfigurationAttribute("Debug")]
 [assembly: System.Reflection.AssemblyFileVersionAttribute("1.0.0.0")]
-[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+af8090e56d8268bd350e00fb877bd767b7827aa3")]
+[assembly: System.Reflection.AssemblyInformationalVersionAttribute("1.0.0+aea3fdd98e48fe0c4841cb44c3851b3d70838fbf")]
 [assembly: System.Reflection.AssemblyProductAttribute("AutoCAD.StandIn")]
 [assembly: System.Reflection.AssemblyTitleAttribute("AutoCAD.StandIn")]
 [assembly: System.Reflection.AssemblyVersionAttribute("1.0.0.0")]
