@@ -1,5 +1,3 @@
-using System.Globalization;
-
 namespace DalbeFen.QuickFind.Core;
 
 /// <summary>
@@ -37,8 +35,7 @@ public sealed class ClassFilter
     }
 
     public string Serialize() => string.Join(";", choices.Select(choice =>
-        string.Create(CultureInfo.InvariantCulture,
-            $"{choice.Key.Item1}:{choice.Key.Item2}={(choice.Value ? 1 : 0)}")));
+        $"{choice.Key.Item1}:{choice.Key.Item2}={(choice.Value ? 1 : 0)}"));
 
     /// <summary>Die eigene Entscheidung zu einer Klasse, null wenn es keine gibt.</summary>
     public bool? Explicit(ProjectPartKind part, string className) =>
