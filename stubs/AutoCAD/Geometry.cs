@@ -31,9 +31,7 @@ public readonly struct Matrix3d
 
     private Matrix3d(double[] cells) => this.cells = cells;
 
-    private double this[int row, int column] => cells is null ? (row == column ? 1 : 0) : cells[row * 4 + column];
-
-    public static Matrix3d Identity => FromRows(1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1);
+    private double this[int row, int column] => cells[row * 4 + column];
 
     public static Matrix3d Displacement(Vector3d vector) =>
         FromRows(1, 0, 0, vector.X, 0, 1, 0, vector.Y, 0, 0, 1, vector.Z, 0, 0, 0, 1);
