@@ -8,7 +8,6 @@ namespace Autodesk.AutoCAD.DatabaseServices;
 public enum OpenMode
 {
     ForRead,
-    ForWrite,
 }
 
 public enum FindFileHint
@@ -93,8 +92,6 @@ public class Entity(Extents3d? extents = null) : DBObject
 
 public readonly record struct ObjectId(DBObject? Target)
 {
-    public static ObjectId Null => default;
-
     public bool IsNull => Target is null;
 
     public bool IsValid => Target is not null;

@@ -7,7 +7,6 @@ namespace Autodesk.AutoCAD.Windows
 {
     public enum DialogResult
     {
-        None,
         OK,
         Cancel,
     }
@@ -29,11 +28,8 @@ namespace Autodesk.AutoCAD.Windows
     [Flags]
     public enum DockSides
     {
-        None = 0,
-        Top = 1,
         Left = 2,
         Right = 4,
-        Bottom = 8,
     }
 
     public enum StateEventIndex
@@ -128,7 +124,6 @@ namespace Autodesk.Windows
 
     public enum RibbonItemSize
     {
-        Standard,
         Large,
     }
 
