@@ -10,6 +10,7 @@ using Xunit;
 using AcCore = Autodesk.AutoCAD.ApplicationServices.Core.Application;
 using BootstrapCommands = Bootstrap::DalbeFen.QuickFind.Bootstrap.Commands;
 using BootstrapSprache = Bootstrap::DalbeFen.QuickFind.Core.Sprache;
+using BootstrapSprachermittlung = Bootstrap::DalbeFen.QuickFind.Core.Sprachermittlung;
 using BootstrapStarttexte = Bootstrap::DalbeFen.QuickFind.Core.Starttexte;
 using DalbeFendeRibbon = Bootstrap::DalbeFen.QuickFind.Bootstrap.DalbeFendeRibbon;
 using Extension = Bootstrap::DalbeFen.QuickFind.Bootstrap.Extension;
@@ -32,6 +33,7 @@ public sealed class StartTests
 
         new Extension().Initialize();
         Assert.Equal(BootstrapSprache.De, BootstrapStarttexte.AktuelleSprache);
+        Assert.Equal(BootstrapSprache.De, BootstrapSprachermittlung.AusProduktschluessel("AutoCAD-2026:0x0407"));
 
         // Without a drawing the ribbon is done and the shortcut waits.
         Assert.True(AcCore.RaiseIdle());
@@ -95,6 +97,7 @@ public sealed class StartTests
 
     [Theory]
     [InlineData("ACAD-8101:40C", "", Sprache.Fr)]
+    [InlineData("AutoCAD-2026:0x0407", "", Sprache.De)]
     [InlineData("ACAD-8101:409", "ACAD-8101:411", Sprache.Ja)]
     [InlineData("", "", Sprache.Ru)]
     public void Run_takes_the_language_from_the_product_keys_then_the_culture_folders(string machine, string user, Sprache expected)

@@ -47,9 +47,10 @@ public static class Sprachermittlung
         // tried.
         if (trennzeichen < 0 || trennzeichen == produktschluessel.Length - 1) return Rueckfall;
 
-        // HexNumber takes no "0x" prefix, so "0x0409" fails to parse and falls back to English; a
-        // bare "0409" parses as 0x409 and maps to English through AusLcid.
-        return int.TryParse(produktschluessel[(trennzeichen + 1)..].Trim(),
+        // HexNumber takes no "0x" prefix, so it is cut off first: "0x0409" and a bare "0409" both
+        // parse as 0x409 and map to English through AusLcid.
+        var kennung = produktschluessel[(trennzeichen + 1)..].Trim();
+        return int.TryParse(kennung.StartsWith("0x", StringComparison.OrdinalIgnoreCase) ? kennung[2..] : kennung,
                 NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var lcid)
             ? AusLcid(lcid)
             : Rueckfall;

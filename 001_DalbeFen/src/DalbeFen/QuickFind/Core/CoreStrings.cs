@@ -52,11 +52,12 @@ public static class Sprachermittlung
         if (trenner < 0 || trenner == produktschluessel.Length - 1)
             return Rueckfall;
 
-        // HexNumber accepts no "0x" prefix and no sign, so such text, or a value beyond int range,
-        // fails to parse and gives the fallback. For example, "409" is read as 0x409 = 1033, which
-        // gives English.
+        // HexNumber accepts no "0x" prefix and no sign, so a prefix is cut off first; a sign, or a
+        // value beyond int range, fails to parse and gives the fallback. For example, "409" and
+        // "0x409" are read as 0x409 = 1033, which gives English.
+        var kennung = produktschluessel.Substring(trenner + 1).Trim();
         return int.TryParse(
-            produktschluessel.Substring(trenner + 1).Trim(),
+            kennung.StartsWith("0x", StringComparison.OrdinalIgnoreCase) ? kennung.Substring(2) : kennung,
             System.Globalization.NumberStyles.HexNumber,
             System.Globalization.CultureInfo.InvariantCulture,
             out var lcid)
