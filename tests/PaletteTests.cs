@@ -1,5 +1,6 @@
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.Customization;
+using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.ProcessPower.PlantInstance;
 using DalbeFen.QuickFind.Core;
@@ -161,6 +162,15 @@ public sealed class PaletteTests
         // The drawing now open is reused.
         palette.GoToSelected();
         Assert.Equal(2, Application.DocumentManager.Cast<Document>().Count());
+
+        // A flat line in a panned view: the view keeps its target and takes its height from the width.
+        var line = sitzung.P102.Add(new Entity(new Extents3d(new Point3d(10, 10, 0), new Point3d(20, 10, 0))));
+        sitzung.PnId.DataLinksManager!.Link((int)palette.SelectedHit!.Object.Locator.RowId, 2, line);
+        sitzung.PumpP102.Target!.Erase();
+        document.Editor.SetCurrentView(new ViewTableRecord { Target = new Point3d(100, 100, 0) });
+        palette.GoToSelected();
+        view = document.Editor.GetCurrentView();
+        Assert.Equal((20, 20, new Point2d(-85, -90), new Point3d(100, 100, 0)), (view.Width, view.Height, view.CenterPoint, view.Target));
     }
 
     [Fact]

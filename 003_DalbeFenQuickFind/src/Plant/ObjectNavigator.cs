@@ -332,11 +332,16 @@ namespace DalbeFen.QuickFind.Plant
                 double height = extents.MaxPoint.Y - extents.MinPoint.Y;
                 double aspect = view.Width / view.Height;
                 // A point-like object has zero width and height; a 1 x 1 box keeps the height
-                // non-zero for the width-to-height ratio and the zoom below.
+                // non-zero for the width-to-height ratio and the zoom below. A flat object, such as
+                // a horizontal line, takes its height from its width and the viewport's aspect ratio.
                 if (width == 0.0 && height == 0.0)
                 {
                     width = 1.0;
                     height = 1.0;
+                }
+                else if (height == 0.0)
+                {
+                    height = width / aspect;
                 }
 
                 // Widens the box when it is narrower than the viewport's aspect ratio so the
@@ -354,6 +359,8 @@ namespace DalbeFen.QuickFind.Plant
                 using (ViewTableRecord zoomView = new ViewTableRecord
                 {
                     ViewDirection = view.ViewDirection,
+                    // The centre below is measured from the current target, so the target is kept.
+                    Target = view.Target,
                     ViewTwist = view.ViewTwist,
                     Height = height * scaleFactor,
                     Width = width * scaleFactor,
