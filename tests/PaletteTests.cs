@@ -26,7 +26,8 @@ public sealed class PaletteTests
     [Fact]
     public void RefreshIndex_reads_every_part_with_classes_fields_drawings_and_scopes()
     {
-        _ = new Sitzung();
+        // A class derived from Pump makes it an intermediate class, after its base in the database.
+        new Sitzung().PnIdTables.AddTable("CentrifugalPump", "Pump");
         var palette = Searching("P-101");
 
         Assert.Equal(["Current drawing", "Project data", "P&ID project data", "3D project data"],

@@ -70,7 +70,7 @@ public sealed class PlantProjectReader : IPlantProjectReader
         // Tables without derived tables are read first, and a row id already taken is skipped
         // later, so an object is filed under its most specific class even when a base table's
         // Select also returns it.
-        foreach (PnPTable table in OrderMostDerivedFirst(database, dataLinks))
+        foreach (PnPTable table in OrderMostDerivedFirst(database, dataLinks, baseTables))
         {
             ReadTable(
                 new TableContext(projectPart, kind, table, classesWithObjects),
@@ -187,7 +187,8 @@ public sealed class PlantProjectReader : IPlantProjectReader
 
     private static IEnumerable<PnPTable> OrderMostDerivedFirst(
         PnPDatabase database,
-        DataLinksManager dataLinks)
+        DataLinksManager dataLinks,
+        Dictionary<string, string> baseTables)
     {
         List<PnPTable> tables = [];
 
@@ -205,9 +206,23 @@ public sealed class PlantProjectReader : IPlantProjectReader
             tables.Add(table);
         }
 
-        // OrderBy is stable, so tables keep their database order inside each group; only leaf
-        // tables are moved ahead of tables that have subclasses.
-        return tables.OrderBy(table => table.HasDerivedTables ? 1 : 0);
+        // OrderBy is stable, so tables keep their database order inside each group; leaf tables
+        // are moved ahead of tables that have subclasses, and among those a table with more base
+        // tables comes first, so an intermediate class is read before its own base.
+        return tables.OrderBy(table => table.HasDerivedTables ? 1 : 0)
+            .ThenByDescending(table => table.HasDerivedTables ? CountBaseTables(table.Name, baseTables) : 0);
+    }
+
+    private static int CountBaseTables(string className, Dictionary<string, string> baseTables)
+    {
+        // The walk stops at a class already passed, which ends any cycle in the hierarchy.
+        HashSet<string> passed = new(StringComparer.OrdinalIgnoreCase);
+        while (baseTables.TryGetValue(className, out string? parent) && passed.Add(className))
+        {
+            className = parent;
+        }
+
+        return passed.Count;
     }
 
     private static bool IsSystemTable(DataLinksManager dataLinks, PnPTable table)
