@@ -73,13 +73,8 @@ public partial class QuickFindControl : UserControl
         switch (e.Key)
         {
             case Key.Enter:
-                // Enter is consumed in both cases so it does not reach the host.
-                if (SearchBox.IsKeyboardFocusWithin)
-                {
-                    e.Handled = true;
-                    return;
-                }
-
+                // Enter goes to the selected hit, from the search box too, and is consumed so it
+                // does not reach the host.
                 viewModel.GoToSelected();
                 e.Handled = true;
                 break;
