@@ -170,22 +170,22 @@ public sealed class QuickFindViewModel : INotifyPropertyChanged
     /// </summary>
     public void ChooseShortcut()
     {
-        var waehlereien = shortcuts.Ask();
-        if (waehlereien is null)
+        var chosen = shortcuts.Ask();
+        if (chosen is null)
         {
             return;
         }
 
         // A non-null result names the failure. Settings are written only after a successful
         // replace, so a rejected shortcut is never stored.
-        var must_not = shortcuts.Replace(waehlereien);
-        if (must_not is not null)
+        var failure = shortcuts.Replace(chosen);
+        if (failure is not null)
         {
-            StatusText = Texte.TastenbelegungFehlgeschlagen(must_not);
+            StatusText = Texte.TastenbelegungFehlgeschlagen(failure);
             return;
         }
 
-        settings.Shortcut = waehlereien;
+        settings.Shortcut = chosen;
         Raise(nameof(ShortcutText));
     }
 
@@ -509,7 +509,7 @@ public sealed class QuickFindViewModel : INotifyPropertyChanged
         // The hint states the minimum length so the user learns how many characters a search needs.
         if (QuickFindMatcher.NormalizeTerm(searchTerm) is null)
         {
-            StatusText = searchTerm.Length == 0 ? string.Empty : Texte.MindestlaengeHinweis(2);
+            StatusText = searchTerm.Length == 0 ? string.Empty : Texte.MindestlaengeHinweis(QuickFindMatcher.MinimumTermLength);
             return;
         }
 
