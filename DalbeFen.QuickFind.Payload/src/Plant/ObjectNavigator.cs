@@ -319,14 +319,14 @@ namespace DalbeFen.QuickFind.Plant
         {
             using (ViewTableRecord view = editor.GetCurrentView())
             {
-                // Builds the world-to-eye transform of the current view from its direction, target
+                // Builds the eye-to-world transform of the current view from its direction, target
                 // and twist; its inverse is applied so the extents are measured in view
                 // coordinates, matching the 2D centre, width and height a view record expects.
-                Matrix3d worldToEye = Matrix3d.PlaneToWorld(view.ViewDirection);
-                worldToEye = worldToEye.PreMultiplyBy(Matrix3d.Displacement(view.Target - Point3d.Origin));
-                worldToEye = worldToEye.PreMultiplyBy(Matrix3d.Rotation(-view.ViewTwist, view.ViewDirection, view.Target));
-                Matrix3d eyeToWorld = worldToEye.Inverse();
-                extents.TransformBy(eyeToWorld);
+                Matrix3d eyeToWorld = Matrix3d.PlaneToWorld(view.ViewDirection);
+                eyeToWorld = eyeToWorld.PreMultiplyBy(Matrix3d.Displacement(view.Target - Point3d.Origin));
+                eyeToWorld = eyeToWorld.PreMultiplyBy(Matrix3d.Rotation(-view.ViewTwist, view.ViewDirection, view.Target));
+                Matrix3d worldToEye = eyeToWorld.Inverse();
+                extents.TransformBy(worldToEye);
 
                 double width = extents.MaxPoint.X - extents.MinPoint.X;
                 double height = extents.MaxPoint.Y - extents.MinPoint.Y;
