@@ -67,13 +67,13 @@ internal static class HostSprache
     /// </summary>
     private static Sprache? AusPlantOrdner()
     {
-        var voreinstellung = Path.GetDirectoryName(typeof(HostApplicationServices).Assembly.Location);
-        if (string.IsNullOrEmpty(voreinstellung))
+        var hostOrdner = Path.GetDirectoryName(typeof(HostApplicationServices).Assembly.Location);
+        if (string.IsNullOrEmpty(hostOrdner))
         {
             return null;
         }
 
-        var ordner = Path.Combine(voreinstellung, PlantOrdner);
+        var ordner = Path.Combine(hostOrdner, PlantOrdner);
         if (!Directory.Exists(ordner))
         {
             return null;
