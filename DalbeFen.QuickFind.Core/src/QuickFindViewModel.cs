@@ -500,7 +500,7 @@ public sealed class QuickFindViewModel : INotifyPropertyChanged
             return;
         }
 
-        if (selectedScope.Scope == SearchScope.CurrentDrawing && index.Count > 0 && !index.KenntZeichnung(drawing!))
+        if (selectedScope.Scope == SearchScope.CurrentDrawing && !index.KenntZeichnung(drawing!))
         {
             StatusText = index.KenntZeichnungen ? Texte.ZeichnungNichtImProjekt(drawing!) : Texte.KeineZeichnungszuordnung;
             return;
