@@ -9,11 +9,11 @@ public static class DrawingRelationResolver
 {
     /// <summary>
     /// Each row's drawings: its own links to known drawings, or, without links of its own,
-    /// those of its stand-ins.
+    /// those of its stand-ins, as <see cref="ResolveStandIns"/> found them for these links.
     /// </summary>
     public static Dictionary<int, HashSet<int>> Resolve(
         IEnumerable<KeyValuePair<int, int>> links,
-        IEnumerable<IReadOnlyCollection<int>> relations,
+        IReadOnlyDictionary<int, HashSet<int>> standInsByRow,
         IReadOnlySet<int> knownDrawingIds)
     {
         Dictionary<int, HashSet<int>> own = [];
@@ -33,7 +33,7 @@ public static class DrawingRelationResolver
         Dictionary<int, HashSet<int>> result = own
             .Where(entry => entry.Value.Count > 0)
             .ToDictionary(entry => entry.Key, entry => entry.Value);
-        foreach (var (row, standIns) in ResolveStandIns(own.Keys.ToHashSet(), relations))
+        foreach (var (row, standIns) in standInsByRow)
         {
             var drawings = standIns.SelectMany(standIn => own[standIn]).ToHashSet();
             if (drawings.Count > 0)

@@ -466,10 +466,11 @@ public sealed class PlantProjectReader : IPlantProjectReader
         }
 
         List<IReadOnlyCollection<int>> relations = ReadRelations(database);
+        Dictionary<int, HashSet<int>> standInsByRow = DrawingRelationResolver.ResolveStandIns(physicalRows, relations);
 
         return new DrawingLinks(
-            DrawingRelationResolver.Resolve(links, relations, new HashSet<int>(drawingIds)),
-            DrawingRelationResolver.ResolveStandIns(physicalRows, relations));
+            DrawingRelationResolver.Resolve(links, standInsByRow, new HashSet<int>(drawingIds)),
+            standInsByRow);
     }
 
     /// <summary>
